@@ -1,0 +1,7 @@
+namespace eBuzz.BaseClassesNStructs
+{
+    public class MsgCatInfo
+    {
+        public int SMSVenderId { get; set; }
+    }
+}

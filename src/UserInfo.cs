@@ -1,0 +1,6 @@
+namespace eBuzz.BaseClassesNStructs
+{
+    public class UserInfo
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace eBuzz.BaseClassesNStructs
+{
+    public struct UserInfoKey
+    {
+        public string UserId;
+        public string GroupId;
+    }
+}
