@@ -51,7 +51,7 @@ namespace eBuzz.Messages
             try
             {
                 string s1 = (string)oMessage.Body;
-                Crypto crypto = (Crypto)( new TDESCrypto() );
+                Crypto crypto = new TDESCrypto();
                 s1 = crypto.Decrypt( s1, GenericConfigManager.EBUZZ_API_KEY);
                 splitMessage = s1.Split( '|' );
                 if( splitMessage[ 0 ].Trim().Length > 0 )
