@@ -50,22 +50,22 @@ namespace eBuzz.Messages
             eBuzzMessage msg = new eBuzzMessage();
             try
             {
-                string s1 = (string)oMessage.Body;
+                string messageBody = (string)oMessage.Body;
                 Crypto crypto = new TDESCrypto();
-                s1 = crypto.Decrypt( s1, GenericConfigManager.EBUZZ_API_KEY);
-                splitMessage = s1.Split( '|' );
+                messageBody = crypto.Decrypt( messageBody, GenericConfigManager.EBUZZ_API_KEY);
+                splitMessage = messageBody.Split( '|' );
                 if( splitMessage[ 0 ].Trim().Length > 0 )
                 {
-                    string[] strArray = splitMessage[ 0 ].Trim().Split( '$' );
-                    IEnumerable<int> source = ( from element in ChannelManager.ChannelInfoList.Values where !element.IsInBound && element.IsActive && ( element.ChannelName != "BROADCAST" ) select element.ChannelId );
-                    for( int i = 0 ; i < strArray.Length ; i++ )
+                    string[] channelIds = splitMessage[ 0 ].Trim().Split( '$' );
+                    IEnumerable<int> allowedChannelIds = ( from element in ChannelManager.ChannelInfoList.Values where !element.IsInBound && element.IsActive && ( element.ChannelName != "BROADCAST" ) select element.ChannelId );
+                    for( int i = 0 ; i < channelIds.Length ; i++ )
                     {
-                        strArray[ i ] = strArray[ i ].Trim();
-                        if( ( strArray[ i ].Trim().Length > 0 ) && CommonMethods.IsNumeric( strArray[ i ] ) )
+                        channelIds[ i ] = channelIds[ i ].Trim();
+                        if( ( channelIds[ i ].Trim().Length > 0 ) && CommonMethods.IsNumeric( channelIds[ i ] ) )
                         {
-                            if( source.Contains( Convert.ToInt32( strArray[ i ] ) ) )
+                            if( allowedChannelIds.Contains( Convert.ToInt32( channelIds[ i ] ) ) )
                             {
-                                lstChannels.Add( Convert.ToInt32( strArray[ i ] ) );
+                                lstChannels.Add( Convert.ToInt32( channelIds[ i ] ) );
                             }
                         }
                     }
@@ -91,9 +91,9 @@ namespace eBuzz.Messages
                     splitMessage[ 7 ].Trim();
                 }
                 LogWriter.WriteInfoLog( "Ecipher message.cs", "Details: " + splitMessage[ 0 ] + "|" + splitMessage[ 1 ] + "|" + splitMessage[ 2 ] + "|" + splitMessage[ 3 ] + "|Ecipher Code|" + splitMessage[ 5 ] + "|" + splitMessage[ 6 ] + "|" + splitMessage[ 7 ] );
-                string[] strArray1 = splitMessage[ 5 ].Trim().Split( new char[] { '$' } );
-                userInfoKey.UserId = strArray1[ 0 ];
-                userInfoKey.GroupId = strArray1[ 1 ];
+                string[] userAndGroupIds = splitMessage[ 5 ].Trim().Split( new char[] { '$' } );
+                userInfoKey.UserId = userAndGroupIds[ 0 ];
+                userInfoKey.GroupId = userAndGroupIds[ 1 ];
                 if( SubscriptionLists[ "MSGCAT_ALL" ].TryGetValue( userInfoKey, out userInfo ) )
                 {
                     msg.RecDataTime = DateTime.Now;
