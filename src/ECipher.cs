@@ -54,9 +54,9 @@ namespace eBuzz.Messages
                 Crypto crypto = new TDESCrypto();
                 messageBody = crypto.Decrypt( messageBody, GenericConfigManager.EBUZZ_API_KEY);
                 splitMessage = messageBody.Split( '|' );
-                if( splitMessage[ 0 ].Trim().Length > 0 )
+                if( splitMessage[ posChannelIds ].Trim().Length > 0 )
                 {
-                    string[] channelIds = splitMessage[ 0 ].Trim().Split( '$' );
+                    string[] channelIds = splitMessage[ posChannelIds ].Trim().Split( '$' );
                     IEnumerable<int> allowedChannelIds = ( from element in ChannelManager.ChannelInfoList.Values where !element.IsInBound && element.IsActive && ( element.ChannelName != "BROADCAST" ) select element.ChannelId );
                     for( int i = 0 ; i < channelIds.Length ; i++ )
                     {
@@ -70,28 +70,28 @@ namespace eBuzz.Messages
                         }
                     }
                 }
-                if( splitMessage[ 3 ].Trim().Length > 0 )
+                if( splitMessage[ posSubject ].Trim().Length > 0 )
                 {
-                    subject = splitMessage[ 3 ].Trim();
+                    subject = splitMessage[ posSubject ].Trim();
                 }
-                if( splitMessage[ 1 ].Trim().Length > 0 )
+                if( splitMessage[ posReqDate ].Trim().Length > 0 )
                 {
-                    date = splitMessage[ 1 ].Trim();
+                    date = splitMessage[ posReqDate ].Trim();
                 }
-                if( splitMessage[ 2 ].Trim().Length > 0 )
+                if( splitMessage[ posReqTime ].Trim().Length > 0 )
                 {
-                    reqTime = splitMessage[ 2 ].Trim();
+                    reqTime = splitMessage[ posReqTime ].Trim();
                 }                
-                if( splitMessage[ 6 ].Trim().Length > 0 )
+                if( splitMessage[ posValidType ].Trim().Length > 0 )
                 {
-                    Convert.ToInt32( splitMessage[ 6 ].Trim() );
+                    Convert.ToInt32( splitMessage[ posValidType ].Trim() );
                 }
-                if( splitMessage[ 7 ].Trim().Length > 0 )
+                if( splitMessage[ posValidUnits ].Trim().Length > 0 )
                 {
-                    splitMessage[ 7 ].Trim();
+                    splitMessage[ posValidUnits ].Trim();
                 }
                 LogWriter.WriteInfoLog( "Ecipher message.cs", "Details: " + splitMessage[ 0 ] + "|" + splitMessage[ 1 ] + "|" + splitMessage[ 2 ] + "|" + splitMessage[ 3 ] + "|Ecipher Code|" + splitMessage[ 5 ] + "|" + splitMessage[ 6 ] + "|" + splitMessage[ 7 ] );
-                string[] userAndGroupIds = splitMessage[ 5 ].Trim().Split( new char[] { '$' } );
+                string[] userAndGroupIds = splitMessage[ posUniqueId ].Trim().Split( new char[] { '$' } );
                 userInfoKey.UserId = userAndGroupIds[ 0 ];
                 userInfoKey.GroupId = userAndGroupIds[ 1 ];
                 if( SubscriptionLists[ "MSGCAT_ALL" ].TryGetValue( userInfoKey, out userInfo ) )
@@ -140,13 +140,13 @@ namespace eBuzz.Messages
             }
             switch (validityType)
             {
-                case 0:
+                case VALIDITY_ONETIME:
                         messageToBeFormatted = messageToBeFormatted.Replace("%%=VALIDITY=%%", "one time use");
                         break;
-                case 1:
+                case VALIDITY_SESSION:
                         messageToBeFormatted = messageToBeFormatted.Replace("%%=VALIDITY=%%", "one session");
                         break;
-                case 2:
+                case VALIDITY_TIME:
                         string[] strTimeSplit = validityUnits.Split(':');
                         int noOfHours = Convert.ToInt32(strTimeSplit[0]);
                         string strValidity = string.Empty;
@@ -176,7 +176,7 @@ namespace eBuzz.Messages
                         }
                         messageToBeFormatted = messageToBeFormatted.Replace("%%=VALIDITY=%%", strValidity);
                         break;
-                case 3:
+                case VALIDITY_DAYS:
                         string plural = " days";
                         if (Convert.ToInt32(validityUnits) == 1)
                         {
